@@ -95,6 +95,7 @@ public class GameTests
     [Fact]
     public void SpaceFiresUpToTheLimitAndABallLeavingTheTopReturnsItsSlot()
     {
+        General.alienTotal = 0;
         Type("2");
         Game.Fire();
         Assert.Empty(Clones("cannonBall"));
