@@ -32,12 +32,16 @@ public class cannonScript : MonoBehaviour
     void Update()
     {
 
-        // The limit is re-read from the text every two seconds of play. int.Parse throws if the
-        // text is not a whole number.
+        // The limit is re-read from the text every two seconds of play; a text that is not a
+        // whole number keeps the last limit.
         if(time> 2)
         {
             time = 0;
-            limit = int.Parse(laserText.text);
+            int val;
+            if (int.TryParse(laserText.text, out val))
+            {
+                limit = val;
+            }
         }
 
         if (!GameObject.Find("GeneralObject").GetComponent<generalScript>().isPlaying)

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -221,15 +220,14 @@ public class GameTests
     }
 
     [Fact]
-    public void ALaserTextThatIsNotANumberIsReportedAndTheGameGoesOn()
+    public void ALaserTextThatIsNotANumberKeepsTheLimitAndTheCannonMoving()
     {
+        Type("2");
+        Game.Frames(25);
         Type("x");
-        TextWriter error = Console.Error;
-        StringWriter log = new StringWriter();
-        Console.SetError(log);
-        Game.Frames(31);
-        Console.SetError(error);
-        Assert.Contains("FormatException", log.ToString());
-        Assert.Single(Clones("alien"));
+        Game.Frames(15);
+        Game.Frames(15, 1);
+        Assert.InRange(GameObject.Find("Cannon").transform.position.x, 7.4f, 7.6f);
+        Assert.Equal(2, Find<cannonScript>("Cannon").limit);
     }
 }
